@@ -29,7 +29,7 @@ public class AnimationEvent : MonoBehaviour
     {
         // The parent must exist and this object must carry a Skill, or these lookups throw.
         if (this.transform.parent.gameObject.GetComponent<Enemy>() != null) {
-            this.transform.parent.gameObject.GetComponent<Enemy>().mHp -= this.gameObject.GetComponent<Skill>().mDamage/2;
+            this.transform.parent.gameObject.GetComponent<Enemy>().hp -= this.gameObject.GetComponent<Skill>().mDamage/2;
         }
 
         if (this.transform.parent.gameObject.GetComponent<PropMap>() != null) {
@@ -49,7 +49,7 @@ public class AnimationEvent : MonoBehaviour
     public void DestroyAndDamage()
     {
         if (this.transform.parent.gameObject.GetComponent<Enemy>() != null) {
-            this.transform.parent.gameObject.GetComponent<Enemy>().mHp -= this.gameObject.GetComponent<Skill>().mDamage/2;
+            this.transform.parent.gameObject.GetComponent<Enemy>().hp -= this.gameObject.GetComponent<Skill>().mDamage/2;
         }
         if (this.transform.parent.gameObject.GetComponent<PropMap>() != null) {
             this.transform.parent.gameObject.GetComponent<PropMap>().HurtDamage(this.gameObject.GetComponent<Skill>().mDamage/2);

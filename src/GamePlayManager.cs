@@ -150,12 +150,14 @@ public class GamePlayManager : MonoBehaviour
 		// The handler is removed again in OnDisable so the rate service does not call into a
 		// destroyed object.
 		UniRate.Instance.OnUserAttemptToRate += OnUserAttemptToRate;
+		UniRate.Instance.OnUserDeclinedToRate += OnUserDeclinedToRate;
 	}
 
 	void OnDisable() {
 
 		// dispose of banner
 		UniRate.Instance.OnUserAttemptToRate -= OnUserAttemptToRate;
+		UniRate.Instance.OnUserDeclinedToRate -= OnUserDeclinedToRate;
 		if (SaveLocalGame.issda == false) {
 			AdsController.DestroyBanner ();
 		}
