@@ -317,7 +317,15 @@ namespace UnityEngine
             Action<bool> answer = questions[0].Value;
             questions.RemoveAt(0);
             try { answer(yes); } catch (Exception e) { Fail(e); }
+            Settle();
+        }
+
+        /// <summary>One frame, and one more when it loaded a scene, so that the new scene has started.</summary>
+        static void Settle()
+        {
+            string before = scene;
             Frame();
+            if (scene != before) Frame();
         }
 
         public static void Wait(float seconds)
@@ -328,7 +336,7 @@ namespace UnityEngine
         public static void Key(KeyCode key)
         {
             nextKeys.Add(key);
-            Frame();
+            Settle();
         }
 
         /// <summary>Taps the n-th active object of that name (1 = the first): its tk2dUIItem or tk2dButton is clicked.</summary>
@@ -343,7 +351,7 @@ namespace UnityEngine
             if (item != null) (item.sendMessageTarget ?? go).SendMessage(item.SendMessageOnClickMethodName, item);
             else if (button != null && button.targetObject != null) button.targetObject.SendMessage(button.messageName, button);
             else { Print(name + " is not a button"); return false; }
-            Frame();
+            Settle();
             return true;
         }
 
@@ -353,7 +361,7 @@ namespace UnityEngine
             GameObject go = Active(name, 1);
             if (go == null) return;
             go.SendMessage(method);
-            Frame();
+            Settle();
         }
 
         public static GameObject Active(string name, int n = 1)
