@@ -25,6 +25,7 @@ namespace UnityEngine
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
         static HashSet<KeyCode> nextKeys = new HashSet<KeyCode>();
         static bool loading;
+        static int loads;
         internal static string pendingLevel;
 
         /// <summary>Where the player's screen is printed.</summary>
@@ -47,15 +48,36 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A fresh world: every static of the given assemblies (and of this one) back to its initial value.</summary>
+        static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
+
+        /// <summary>A fresh world: every static of the given assemblies (and of this one) back to its first value.</summary>
         public static void Reset(params Assembly[] assemblies)
         {
             TextWriter output = Out;
-            List<Assembly> all = new List<Assembly>(assemblies) { typeof(Player).Assembly };
-            foreach (Assembly assembly in all)
-                foreach (Type type in assembly.GetTypes())
-                    if (!type.ContainsGenericParameters && type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+            if (initial.Count == 0)
+            {
+                List<Assembly> all = new List<Assembly>(assemblies) { typeof(Player).Assembly };
+                foreach (Assembly assembly in all)
+                    foreach (Type type in assembly.GetTypes())
+                    {
+                        if (type.ContainsGenericParameters) continue;
+                        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            if (!f.IsInitOnly && !f.IsLiteral) initial[f] = Copy(f.GetValue(null));
+                    }
+            }
+            foreach (KeyValuePair<FieldInfo, object> pair in initial) pair.Key.SetValue(null, Copy(pair.Value));
             Out = output;
+        }
+
+        /// <summary>Arrays and collections are copied, so that a reset gives back their first contents.</summary>
+        static object Copy(object value)
+        {
+            if (value is Array array) return array.Clone();
+            if (value is string || !(value is IEnumerable) || !value.GetType().IsGenericType) return value;
+            object copy = Activator.CreateInstance(value.GetType());
+            if (copy is IList list) foreach (object item in (IEnumerable)value) list.Add(item);
+            return copy;
         }
 
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
@@ -300,6 +322,7 @@ namespace UnityEngine
                 if (go.transform.parent is null && !go.kept) Remove(go);
             invokes.RemoveAll(p => p.owner == null);
             scene = name;
+            loads++;
             Print("scene " + name);
             Build(scenes[name]);
         }
@@ -323,9 +346,9 @@ namespace UnityEngine
         /// <summary>One frame, and one more when it loaded a scene, so that the new scene has started.</summary>
         static void Settle()
         {
-            string before = scene;
+            int before = loads;
             Frame();
-            if (scene != before) Frame();
+            if (loads != before) Frame();
         }
 
         public static void Wait(float seconds)
