@@ -36,14 +36,14 @@ public abstract class GameTest : IDisposable
     protected static void Tap(params string[] names) { foreach (string name in names) Assert.True(Player.Tap(name), name); }
     protected static GamePlayManager Manager { get { return GameObject.FindGameObjectWithTag("Manager").GetComponent<GamePlayManager>(); } }
 
-    /// <summary>From the level map into the battle of an unlocked level with hero 1 picked.</summary>
-    protected static void Battle(int level, bool hard = false)
+    /// <summary>From the level map into the battle of an unlocked level with that owned hero picked.</summary>
+    protected static void Battle(int level, bool hard = false, int hero = 1)
     {
         if (hard) Tap("btnSwitch");
         if (level > SelectMapController.levelUnlock) SelectMapController.levelUnlock = level;
         if (level > SelectMapController.levelUnlockHard) SelectMapController.levelUnlockHard = level;
         Player.Frame();
-        Tap("Stage" + level, "btnNext", "Hero1", "btnPlay");
+        Tap("Stage" + level, "btnNext", "Hero" + hero, "btnPlay");
         Assert.Equal("GamePlay", Player.scene);
     }
 }
