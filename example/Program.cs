@@ -23,7 +23,7 @@ public static class Program
     static void Main(string[] args)
     {
         Start(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("SAVE_DIR") ?? "save");
-        Player.Print("commands: tap NAME [N], key NAME, wait SECONDS, event NAME METHOD, dialog yes|no, show [NAME], quit");
+        Player.Command("help");
         string line;
         while ((line = Console.ReadLine()) != null && Player.Command(line)) { }
     }

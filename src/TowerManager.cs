@@ -9,7 +9,6 @@ public class TowerManager : MonoBehaviour {
     GameObject slot;
 
     void SelectSlot(tk2dUIItem item) {
-        AudioController.Play("ButtonCommon");
         slot = item.gameObject;
     }
 

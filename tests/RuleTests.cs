@@ -312,18 +312,24 @@ public class TowerRules : GameTest
         return GamePlayManager.arrEnemies.Select(e => e.GetComponent<Enemy>()).ToList();
     }
 
-    [Fact]
-    public void AChainHitsFourEnemiesAtMost()
+    /// <summary>Level 50's seven goblins, at 1000 hp, coming down to that hero's tower on Slot3, which always casts its skill.</summary>
+    static void GoblinsUntilTheSkillIsCast(int type, int typeLocal)
     {
-        SaveLocalGame.arrTowerLevel[7] = 1;
-        Battle(50, false, 6);
+        SaveLocalGame.arrTowerLevel[typeLocal] = 1;
+        Battle(50, false, type);
         Player.Wait(1);
-        Tap("Slot3", "BuyTower6");
-        Obj("Tower6").GetComponent<Tower>().skillPer = 100;
+        Tap("Slot3", "BuyTower" + type);
+        Obj("Tower" + type).GetComponent<Tower>().skillPer = 100;
         Player.Wait(11);
         Assert.Equal(7, GamePlayManager.arrEnemies.Count);
         foreach (Enemy goblin in Goblins()) goblin.hp = 1000;
-        for (int i = 0; i < 300 && GameObject.Find("Skill6") == null; i++) Player.Frame();
+        for (int i = 0; i < 300 && GameObject.Find("Skill" + type) == null; i++) Player.Frame();
+    }
+
+    [Fact]
+    public void AChainHitsFourEnemiesAtMost()
+    {
+        GoblinsUntilTheSkillIsCast(6, 7);
         for (int i = 0; i < 60 && GameObject.Find("Skill6") != null; i++) Player.Frame();
         Assert.Equal(4, Goblins().Count(g => g.hp < 1000));
     }
@@ -331,14 +337,7 @@ public class TowerRules : GameTest
     [Fact]
     public void NeverMoresContactSkillHitsEveryEnemyItCoversOnItsAttackEvent()
     {
-        SaveLocalGame.arrTowerLevel[8] = 1;
-        Battle(50, false, 9);
-        Player.Wait(1);
-        Tap("Slot3", "BuyTower9");
-        Obj("Tower9").GetComponent<Tower>().skillPer = 100;
-        Player.Wait(11);
-        foreach (Enemy goblin in Goblins()) goblin.hp = 1000;
-        for (int i = 0; i < 300 && GameObject.Find("Skill9") == null; i++) Player.Frame();
+        GoblinsUntilTheSkillIsCast(9, 8);
         Player.Wait(0.4f);
         Assert.All(Goblins(), g => Assert.Equal(1000, g.hp));
         Player.Wait(0.2f);

@@ -71,9 +71,9 @@ namespace UnityEngine
         internal override Vector2 Size { get { return size; } }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { LowerCenter }
     public enum SystemLanguage { English, Vietnamese }
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { Escape }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute { }

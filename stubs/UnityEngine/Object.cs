@@ -59,7 +59,6 @@ namespace UnityEngine
         internal bool active = true, kept, asset;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -146,7 +145,6 @@ namespace UnityEngine
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public bool CompareTag(string value) { return owner.CompareTag(value); }
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
