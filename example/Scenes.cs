@@ -348,8 +348,11 @@ public static class Scenes
                 explosion.AddComponent<Skill>().mDamage = 20;
                 skill.hasEffect = true;
                 skill.explosion = Player.Prefab(explosion);
-                skill.hasStun = type == 8;
-                skill.stunOb = Effect("Stun");
+                if (type == 8)
+                {
+                    skill.hasStun = true;
+                    skill.stunOb = Effect("Stun");
+                }
                 break;
             case 2: skill.hasSlow = true; skill.frezze = Effect("Frezze"); break;
             case 3: skill.hasStun = true; skill.stunOb = Effect("Stun"); break;

@@ -45,8 +45,9 @@ public class Enemy : MonoBehaviour {
             }
             // On a countdown clock each mushroom is one second of bonus time.
             if (!GamePlayManager.timeIncrease) {
+                GamePlayManager manager = GameObject.FindGameObjectWithTag("Manager").GetComponent<GamePlayManager>();
                 for (int i = 0; i < mushroom; i++) {
-                    GameObject.FindGameObjectWithTag("Manager").GetComponent<GamePlayManager>().IncreaseTime();
+                    manager.IncreaseTime();
                 }
             }
             GamePlayManager.arrEnemies.Remove(this.gameObject);

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour
 // and Transform, with the behaviour the game's scripts rely on (deferred Destroy, destroyed objects
 // equal to null, cloning Instantiate, active-only Find, messages found by name).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -32,12 +31,11 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Component source = original as Component;
-            GameObject clone = Player.Clone(source is null ? (GameObject)original : source.gameObject);
+            GameObject clone = Player.Clone((GameObject)original);
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             Player.Enable(clone);
-            return source is null ? clone : (Object)clone.GetComponent(source.GetType());
+            return clone;
         }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -85,12 +83,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class
         {
             foreach (Component c in components) if (c is T found) return found;
-            return null;
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
 
