@@ -8,10 +8,18 @@ public static class ES2
 {
     static string File { get { return Path.Combine(Application.persistentDataPath, "save.json"); } }
 
+    static string loadedFile;
+    static Dictionary<string, JsonElement> keys;
+
+    /// <summary>The save file's keys, read once for each save folder.</summary>
     static Dictionary<string, JsonElement> Read()
     {
-        if (!System.IO.File.Exists(File)) return new Dictionary<string, JsonElement>();
-        return JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(System.IO.File.ReadAllText(File));
+        if (loadedFile == File) return keys;
+        loadedFile = File;
+        keys = System.IO.File.Exists(File)
+            ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(System.IO.File.ReadAllText(File))
+            : new Dictionary<string, JsonElement>();
+        return keys;
     }
 
     public static void Save<T>(T data, string key)

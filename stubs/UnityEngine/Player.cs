@@ -214,9 +214,10 @@ namespace UnityEngine
         {
             keys = nextKeys;
             nextKeys = new HashSet<KeyCode>();
-            foreach (MonoBehaviour mb in Behaviours())
-                if (!mb.started) { mb.started = true; Call(mb, "Start"); }
-            foreach (MonoBehaviour mb in Behaviours())
+            List<MonoBehaviour> behaviours = Behaviours();
+            foreach (MonoBehaviour mb in behaviours)
+                if (!mb.started && mb.live && !mb.destroyed) { mb.started = true; Call(mb, "Start"); }
+            foreach (MonoBehaviour mb in behaviours)
                 if (mb.started && mb.live && !mb.destroyed) Call(mb, "Update");
             Time.time += Time.deltaTime;
             RunInvokes();
