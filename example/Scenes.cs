@@ -344,7 +344,11 @@ public static class Scenes
                 SortLayerInGame layer = explosion.AddComponent<SortLayerInGame>();
                 layer.nameLayer = "Effect";
                 layer.sort = 5;
-                explosion.AddComponent<AnimationEvent>();
+                AnimationEvent events = explosion.AddComponent<AnimationEvent>();
+                GameObject flame = Sprite("ExplosionFlame", explosion).gameObject;
+                flame.AddComponent<tk2dSpriteAnimator>();
+                events._posParticleBullet = Obj("posParticleBullet", flame, 0, 10).transform;
+                events._particleBullet = Effect("ParticleBullet");
                 explosion.AddComponent<Skill>().mDamage = 20;
                 skill.hasEffect = true;
                 skill.explosion = Player.Prefab(explosion);
