@@ -8,8 +8,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         ObscuredInt(int value) { this.value = value; }
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
         public static implicit operator int(ObscuredInt obscured) { return obscured.value; }
-        public static ObscuredInt operator ++(ObscuredInt obscured) { return new ObscuredInt(obscured.value + 1); }
-        public static ObscuredInt operator --(ObscuredInt obscured) { return new ObscuredInt(obscured.value - 1); }
         public override string ToString() { return value.ToString(); }
     }
 
@@ -19,9 +17,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         ObscuredFloat(float value) { this.value = value; }
         public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
         public static implicit operator float(ObscuredFloat obscured) { return obscured.value; }
-        public static ObscuredFloat operator ++(ObscuredFloat obscured) { return new ObscuredFloat(obscured.value + 1); }
-        public static ObscuredFloat operator --(ObscuredFloat obscured) { return new ObscuredFloat(obscured.value - 1); }
-        public override string ToString() { return value.ToString(); }
     }
 
     public struct ObscuredString
