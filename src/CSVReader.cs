@@ -419,11 +419,9 @@ public class CSVReader : MonoBehaviour
                     skill.mBuffTime = float.Parse(gridsKills[8, y].ToString());
                     skill.mBufferEffect = float.Parse(gridsKills[9, y].ToString());
                     skill.mDamageRange= float.Parse(gridsKills[11, y].ToString());
-                    // Columns for critical chance, critical damage and bullet speed all read
-                    // column 10.
                     skill.mCriticalPer = (gridsKills[10, y].ToString());
-                    skill.mCriticalDamage = (gridsKills[10, y].ToString());
-                    skill.mBulletSpeed = (gridsKills[10, y].ToString());
+                    skill.mCriticalDamage = (gridsKills[12, y].ToString());
+                    skill.mBulletSpeed = (gridsKills[13, y].ToString());
                     
                    
                 }

@@ -41,6 +41,14 @@ public class CSVReaderRules : GameTest
         Assert.Equal("100101", map.id);
         Assert.Equal("90", map.mapTime);
     }
+
+    [Fact]
+    public void ASkillReadsItsOwnCriticalAndBulletSpeedColumns()
+    {
+        Skill skill = new GameObject("Shot").AddComponent<Skill>();
+        CSVReader.GetSkill("50001", skill);
+        Assert.Equal(new[] { "10", "150", "800" }, new[] { skill.mCriticalPer, skill.mCriticalDamage, skill.mBulletSpeed });
+    }
 }
 
 public class XMLReaderRules : GameTest
