@@ -479,7 +479,9 @@ public class GamePlayManager : MonoBehaviour
 					// Endless and boss modes never reach a normal win here. They restart from wave
 					// index 0 and count the loop in countIndexEnless.
 					wave = 0;
+					GetContentWave ();
 					Invoke ("InstanceEnemy", 2f);
+					currentWave++;
 					countIndexEnless++;
 				} else {
 					// This only marks the win. Update finalises it once every enemy is gone.

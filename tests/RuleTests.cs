@@ -217,6 +217,18 @@ public class BattleRules : GameTest
     }
 
     [Fact]
+    public void EndlessModeReplaysItsWavesFromTheFirst()
+    {
+        SelectMapController.levelUnlock = 41;
+        Tap("btnEndless");
+        SelectMapController.isEndlessType = 1;
+        Tap("btnNext", "Hero1", "btnPlay");
+        Player.Wait(16.5f);
+        Assert.Equal("Goblin", GamePlayManager.arrEnemies.Last().name);
+        Assert.Equal(3, GamePlayManager.currentWave);
+    }
+
+    [Fact]
     public void OnAType0MapTheNextWaveWaitsForAClearField()
     {
         Battle(2);
