@@ -110,6 +110,7 @@ public class SelectMapController : MonoBehaviour {
 	/// YES quits the app; NO leaves the dialog closed and the menu running.
 	/// </summary>
 	void onDialogClose(AndroidDialogResult result) {
+			dialog = null;
 			switch (result) {
 				case AndroidDialogResult.YES:
 					Application.Quit();
@@ -119,8 +120,8 @@ public class SelectMapController : MonoBehaviour {
 			}
 		}
 	void showExitPopUp() {
-		// The dialog is created only once per scene, so pressing Escape again does not stack extra
-		// popups.
+		// The dialog is created only while none is open, so pressing Escape again does not stack
+		// extra popups.
 		if (dialog == null) {
 			dialog = AndroidDialog.Create("Exit","Do you quit game?","Yes :(","No :)");
 			dialog.OnComplete += onDialogClose;
