@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Text.RegularExpressions;
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Loads all game tables once at Awake into static grids indexed as [column, row]; every lookup
@@ -154,11 +155,11 @@ public class CSVReader : MonoBehaviour
             {
                 if (gridMonter[x, y] == ID)
                 {
-                    enemy.hp = float.Parse(gridMonter[3, y]);
-                    enemy.speed = float.Parse(gridMonter[4, y]);
-                    enemy.mushroom = float.Parse(gridMonter[5, y]);
-                    enemy.gold = float.Parse(gridMonter[6, y]);
-                    enemy.damage = float.Parse(gridMonter[7, y]);
+                    enemy.hp = float.Parse(gridMonter[3, y], CultureInfo.InvariantCulture);
+                    enemy.speed = float.Parse(gridMonter[4, y], CultureInfo.InvariantCulture);
+                    enemy.mushroom = float.Parse(gridMonter[5, y], CultureInfo.InvariantCulture);
+                    enemy.gold = float.Parse(gridMonter[6, y], CultureInfo.InvariantCulture);
+                    enemy.damage = float.Parse(gridMonter[7, y], CultureInfo.InvariantCulture);
                 }
 
             }
@@ -198,7 +199,7 @@ public class CSVReader : MonoBehaviour
             {
                 if (gridMonterWave[x, y] == ID)
                 {
-                    index = float.Parse(gridMonterWave[2, y]);
+                    index = float.Parse(gridMonterWave[2, y], CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -308,8 +309,8 @@ public class CSVReader : MonoBehaviour
                         // other two cells stay 0.
                         float[,] idData = new float[2, 2];
                         // An entry with no '_' gives IndexOf -1 and Substring throws.
-                        idData[1, 0] = float.Parse(a.Substring(0, sear));
-                        idData[0, 1] = float.Parse(a.Substring(sear + 1)); 
+                        idData[1, 0] = float.Parse(a.Substring(0, sear), CultureInfo.InvariantCulture);
+                        idData[0, 1] = float.Parse(a.Substring(sear + 1), CultureInfo.InvariantCulture); 
                         
                         f_ID.Add(idData);
                     }
@@ -344,8 +345,7 @@ public class CSVReader : MonoBehaviour
     }
 
     /// <summary>
-    /// Optional skill columns 20 and 22 are parsed only when not empty; a null cell, from a short
-    /// row, still fails the check and throws.
+    /// Optional skill columns 20 and 22 are parsed only when not empty or null (a short row).
     /// </summary>
     public static void getHero(string ID, Tower tower)
     {
@@ -355,25 +355,25 @@ public class CSVReader : MonoBehaviour
             {
                 if (gridHeroes[x, y] == ID)
                 {
-                    tower.level = float.Parse(gridHeroes[9, y]);
-                    tower.buildCost = float.Parse(gridHeroes[11, y]);
-                    tower.sellPrice = float.Parse(gridHeroes[12, y]);
-                    tower.atkPower = float.Parse(gridHeroes[13, y]);
-                    tower.atkSpeed = float.Parse(gridHeroes[10, y]);
-                    tower.atkRange = float.Parse(gridHeroes[15, y]);
-                    tower.normalAtk = float.Parse(gridHeroes[14, y]);
-                    if (gridHeroes[20,y]!=string.Empty)
+                    tower.level = float.Parse(gridHeroes[9, y], CultureInfo.InvariantCulture);
+                    tower.buildCost = float.Parse(gridHeroes[11, y], CultureInfo.InvariantCulture);
+                    tower.sellPrice = float.Parse(gridHeroes[12, y], CultureInfo.InvariantCulture);
+                    tower.atkPower = float.Parse(gridHeroes[13, y], CultureInfo.InvariantCulture);
+                    tower.atkSpeed = float.Parse(gridHeroes[10, y], CultureInfo.InvariantCulture);
+                    tower.atkRange = float.Parse(gridHeroes[15, y], CultureInfo.InvariantCulture);
+                    tower.normalAtk = float.Parse(gridHeroes[14, y], CultureInfo.InvariantCulture);
+                    if (!string.IsNullOrEmpty(gridHeroes[20,y]))
                     {
-                        tower.skill = float.Parse(gridHeroes[20, y]);
+                        tower.skill = float.Parse(gridHeroes[20, y], CultureInfo.InvariantCulture);
                     }
-                    if (gridHeroes[22,y]!=string.Empty)
+                    if (!string.IsNullOrEmpty(gridHeroes[22,y]))
                     {
-                        tower.skillPer = float.Parse(gridHeroes[22, y]);
+                        tower.skillPer = float.Parse(gridHeroes[22, y], CultureInfo.InvariantCulture);
                     }
                     
-                    tower.AtkPerLevel = float.Parse(gridHeroes[16, y]);
-                    tower.SkillPerLevel = float.Parse(gridHeroes[17, y]);
-                    tower.RangePerLevel = float.Parse(gridHeroes[18, y]);
+                    tower.AtkPerLevel = float.Parse(gridHeroes[16, y], CultureInfo.InvariantCulture);
+                    tower.SkillPerLevel = float.Parse(gridHeroes[17, y], CultureInfo.InvariantCulture);
+                    tower.RangePerLevel = float.Parse(gridHeroes[18, y], CultureInfo.InvariantCulture);
                 }
 
             }
@@ -414,11 +414,11 @@ public class CSVReader : MonoBehaviour
                 if (gridsKills[x, y] == ID.ToString())
                 {
                     
-                    skill.mDamagePer = float.Parse(gridsKills[6, y].ToString());
-                    skill.mBuffType = float.Parse(gridsKills[7, y].ToString());
-                    skill.mBuffTime = float.Parse(gridsKills[8, y].ToString());
-                    skill.mBufferEffect = float.Parse(gridsKills[9, y].ToString());
-                    skill.mDamageRange= float.Parse(gridsKills[11, y].ToString());
+                    skill.mDamagePer = float.Parse(gridsKills[6, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mBuffType = float.Parse(gridsKills[7, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mBuffTime = float.Parse(gridsKills[8, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mBufferEffect = float.Parse(gridsKills[9, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mDamageRange= float.Parse(gridsKills[11, y].ToString(), CultureInfo.InvariantCulture);
                     skill.mCriticalPer = (gridsKills[10, y].ToString());
                     skill.mCriticalDamage = (gridsKills[12, y].ToString());
                     skill.mBulletSpeed = (gridsKills[13, y].ToString());

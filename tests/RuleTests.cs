@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -48,6 +49,29 @@ public class CSVReaderRules : GameTest
         Skill skill = new GameObject("Shot").AddComponent<Skill>();
         CSVReader.GetSkill("50001", skill);
         Assert.Equal(new[] { "10", "150", "800" }, new[] { skill.mCriticalPer, skill.mCriticalDamage, skill.mBulletSpeed });
+    }
+
+    [Fact]
+    public void DecimalPointsInACommaLocaleAndAHeroRowWithoutItsSkillCells()
+    {
+        CSVReader reader = Obj("CSVReader").GetComponent<CSVReader>();
+        CSVReader.gridMonter = reader.SplitCsvGrid("MonsterID,Name,Action,Hp,Speed,Mushroom,Gold,Damage\n10009,Bat,Bat,60,1.5,1,10,1\n");
+        CSVReader.gridHeroes = reader.SplitCsvGrid("HeroID,,,,,,,,,,,,,,,,,,,,SkillID,,SkillPer\n40071,Windrunner,,,,,,,,1,1,140,70,40,30,240,8,5,15\n");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Enemy bat = new GameObject("Bat").AddComponent<Enemy>();
+            CSVReader.getMonter("10009", bat);
+            Assert.Equal(1.5f, bat.speed);
+            Tower tower = new GameObject("Tower7").AddComponent<Tower>();
+            CSVReader.getHero("40071", tower);
+            Assert.Equal(new[] { 240f, 0f, 0f }, new[] { tower.atkRange, tower.skill, tower.skillPer });
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }
 
