@@ -144,8 +144,7 @@ public class CSVReader : MonoBehaviour
 
     }
     /// <summary>
-    /// Searches every cell for the ID, so a match in any column loads that row; float.Parse throws
-    /// on empty or non-numeric cells.
+    /// Only column 0 is compared; float.Parse throws on empty or non-numeric cells.
     /// </summary>
     public static void getMonter(string ID, Enemy enemy)
     {
@@ -153,7 +152,7 @@ public class CSVReader : MonoBehaviour
         {
             for (int x = 0; x < (gridMonter.GetUpperBound(0)); x++)
             {
-                if (gridMonter[x, y] == ID)
+                if (x == 0 && gridMonter[x, y] == ID)
                 {
                     enemy.hp = float.Parse(gridMonter[3, y], CultureInfo.InvariantCulture);
                     enemy.speed = float.Parse(gridMonter[4, y], CultureInfo.InvariantCulture);
@@ -178,7 +177,7 @@ public class CSVReader : MonoBehaviour
         {
             for (int x = 0; x < (gridMonter.GetUpperBound(0)); x++)
             {
-                if (gridMonter[x, y] == ID)
+                if (x == 0 && gridMonter[x, y] == ID)
                 {
                     action = gridMonter[2, y];
 
@@ -262,8 +261,6 @@ public class CSVReader : MonoBehaviour
     {
         List<float[,]> f_ID = new List<float[,]>();
         List<string> result = new List<string>();
-        // searchIndexOf and result are not cleared between matches, so a second matching cell
-        // reuses the earlier separators and entries.
         List<int> searchIndexOf = new List<int>();
         for (int y = 0; y < (gridMonterWave.GetUpperBound(1)); y++)
         {
@@ -272,6 +269,8 @@ public class CSVReader : MonoBehaviour
                 if (gridMonterWave[x, y] == ID)
                 {
                     string data_enemy = gridMonterWave[4, y];
+                    searchIndexOf.Clear();
+                    result.Clear();
                     for (int i=0; i < data_enemy.ToString().Length; i++)
                     {
 
