@@ -59,13 +59,14 @@ public class ListMissionController : MonoBehaviour
 
 	public void ResetList()
 	{
-		// Destroy is deferred to the end of the frame, so old rows still exist while the new ones
-		// are built alongside them.
+		// Destroy is deferred to the end of the frame, so the old rows are also detached, and only
+		// the new ones are measured below.
 		foreach (object obj in base.transform)
 		{
 			Transform transform = (Transform)obj;
 			UnityEngine.Object.Destroy(transform.gameObject);
 		}
+		base.transform.DetachChildren();
 		int num = 0;
 		// Same build as Start; both loops must change together.
 		for (int i = 0; i < 20; i++)

@@ -215,6 +215,7 @@ namespace UnityEngine
         public Transform root { get { return _parent is null ? this : _parent.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
+        public void DetachChildren() { foreach (Transform child in children.ToArray()) child.parent = null; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 }
