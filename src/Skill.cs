@@ -96,6 +96,7 @@ public class Skill : MonoBehaviour {
                     target.GetComponent<PropMap>().HurtDamage(mDamage / 2f);
                 }
                 GameObject startTaget = target;
+                arrTarget.Add(target);
                 foreach (GameObject g in GamePlayManager.arrEnemies) {
                     // The next hop goes to the first enemy in GamePlayManager.arrEnemies that lies
                     // within 200 units and has not been visited.
