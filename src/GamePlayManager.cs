@@ -796,6 +796,7 @@ public class GamePlayManager : MonoBehaviour
 	}
 
 	public void Damage() {
+		towerMain.GetComponent<SkeletonAnimation> ().state.Complete -= CompleteState;
 		towerMain.GetComponent<SkeletonAnimation> ().state.Complete += CompleteState;
 		towerMain.GetComponent<SkeletonAnimation> ().skeleton.SetToSetupPose ();
 		AudioController.Play ("Hurt");
