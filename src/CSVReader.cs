@@ -19,7 +19,7 @@ public class CSVReader : MonoBehaviour
     public static string[,] gridMonterWave;
     public static string[,] gridMonter;
     public static string[,] gridHeroes;
-    public static string[,] gridsKills;
+    public static string[,] gridSkills;
     public static string[,] gridsMap;
     public static string[,] gridReward;
     // Use this for initialization
@@ -38,7 +38,7 @@ public class CSVReader : MonoBehaviour
         gridMonterWave = SplitCsvGrid(csvFileMonterWave.text);
         gridMonter = SplitCsvGrid(csvFileMonter.text);
         gridHeroes = SplitCsvGrid(csvFileHeroes.text);
-        gridsKills = SplitCsvGrid(csvFileSkill.text);
+        gridSkills = SplitCsvGrid(csvFileSkill.text);
         gridsMap = SplitCsvGrid(csvFileMap.text);
         gridReward = SplitCsvGrid(csvFileReward.text);
     }
@@ -406,21 +406,21 @@ public class CSVReader : MonoBehaviour
     public static void GetSkill(string ID, Skill skill)
     {
 
-        for (int y = 0; y < (gridsKills.GetUpperBound(1)); y++)
+        for (int y = 0; y < (gridSkills.GetUpperBound(1)); y++)
         {
-            for (int x = 0; x < (gridsKills.GetUpperBound(0)); x++)
+            for (int x = 0; x < (gridSkills.GetUpperBound(0)); x++)
             {
-                if (gridsKills[x, y] == ID.ToString())
+                if (gridSkills[x, y] == ID.ToString())
                 {
                     
-                    skill.mDamagePer = float.Parse(gridsKills[6, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mBuffType = float.Parse(gridsKills[7, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mBuffTime = float.Parse(gridsKills[8, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mBufferEffect = float.Parse(gridsKills[9, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mDamageRange= float.Parse(gridsKills[11, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mCriticalPer = (gridsKills[10, y].ToString());
-                    skill.mCriticalDamage = (gridsKills[12, y].ToString());
-                    skill.mBulletSpeed = (gridsKills[13, y].ToString());
+                    skill.mDamagePer = float.Parse(gridSkills[6, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mBuffType = float.Parse(gridSkills[7, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mBuffTime = float.Parse(gridSkills[8, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mBufferEffect = float.Parse(gridSkills[9, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mDamageRange= float.Parse(gridSkills[11, y].ToString(), CultureInfo.InvariantCulture);
+                    skill.mCriticalPer = (gridSkills[10, y].ToString());
+                    skill.mCriticalDamage = (gridSkills[12, y].ToString());
+                    skill.mBulletSpeed = (gridSkills[13, y].ToString());
                     
                    
                 }
