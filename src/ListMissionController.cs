@@ -20,7 +20,7 @@ public class ListMissionController : MonoBehaviour
 				gameObject.transform.parent = base.gameObject.transform;
 				// Rows stack downward 110 units apart from y = -60, counting only shown rows: the
 				// third visible row sits at -280.
-				gameObject.transform.localPosition = new Vector3(340f, (float)(-60 - num * 110), 0f);
+				gameObject.transform.localPosition = new Vector3(340f, -60 - num * 110, 0f);
 				gameObject.GetComponent<MissionController>().content.text = SaveLocalGame.arrContentMission[i];
 				// The button keeps the mission index i, not the row index, so a claim still hits
 				// the right mission after rows are skipped.
@@ -61,9 +61,8 @@ public class ListMissionController : MonoBehaviour
 	{
 		// Destroy is deferred to the end of the frame, so the old rows are also detached, and only
 		// the new ones are measured below.
-		foreach (object obj in base.transform)
+		foreach (Transform transform in base.transform)
 		{
-			Transform transform = (Transform)obj;
 			UnityEngine.Object.Destroy(transform.gameObject);
 		}
 		base.transform.DetachChildren();
@@ -79,7 +78,7 @@ public class ListMissionController : MonoBehaviour
 			else
 			{
 				gameObject.transform.parent = base.gameObject.transform;
-				gameObject.transform.localPosition = new Vector3(340f, (float)(-60 - num * 110), 0f);
+				gameObject.transform.localPosition = new Vector3(340f, -60 - num * 110, 0f);
 				gameObject.GetComponent<MissionController>().content.text = SaveLocalGame.arrContentMission[i];
 				gameObject.GetComponent<MissionController>().btnReceive.GetComponent<ReceiveBtn>().id = i;
 				gameObject.GetComponent<MissionController>()._value.text = SaveLocalGame.arrValueMission[i] + string.Empty;

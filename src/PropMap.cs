@@ -27,7 +27,7 @@ public class PropMap : MonoBehaviour {
         // Payout, tower spawn and destruction all happen on the first frame health is at or below
         // zero; Destroy takes effect at the end of the frame, so this block runs once.
         if (health <= 0) {
-            GameObject gold = (GameObject)Instantiate(Resources.Load("Effect/GoldIncrease") as GameObject, this.transform.position, this.transform.rotation);
+            GameObject gold = (GameObject)Instantiate(Resources.Load("Effect/GoldIncrease"), this.transform.position, this.transform.rotation);
             gold.GetComponent<GoldIncreament>().gold = (int)SettingGame.goldProps[type];
             GamePlayManager.golds = GamePlayManager.golds + (int)SettingGame.goldProps[type];
             if (heroesInvisible != null) {

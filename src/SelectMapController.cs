@@ -223,7 +223,7 @@ public class SelectMapController : MonoBehaviour {
     void OpenBoss()
 	{
 		// get random boss map
-        if ((int)levelUnlock >=41)
+        if (levelUnlock >=41)
         { 
             AudioController.Play("ButtonCommon");
             btnQuestion.SetActive(true);
@@ -288,7 +288,7 @@ public class SelectMapController : MonoBehaviour {
     void OpenEndless()
 	{
         // get random endless map
-        if ((int)levelUnlock >30)
+        if (levelUnlock >30)
         { 
             AudioController.Play("ButtonCommon");
             btnQuestion.SetActive(true);
@@ -579,8 +579,8 @@ public class SelectMapController : MonoBehaviour {
         isEndless = false;
 		btnQuestion.SetActive(false);
 		// get level selected
-		if(((GameObject)uiItem.gameObject).GetComponent<Stage>() != null){		
-			levelSelected = ((GameObject)uiItem.gameObject).GetComponent<Stage>().level;
+		if(uiItem.gameObject.GetComponent<Stage>() != null){		
+			levelSelected = uiItem.gameObject.GetComponent<Stage>().level;
 		}
 		// temp	2 level to 02 level
 		string temp 	= string.Empty;
