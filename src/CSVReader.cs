@@ -271,7 +271,7 @@ public class CSVReader : MonoBehaviour
                     string data_enemy = gridMonterWave[4, y];
                     searchIndexOf.Clear();
                     result.Clear();
-                    for (int i=0; i < data_enemy.ToString().Length; i++)
+                    for (int i=0; i < data_enemy.Length; i++)
                     {
 
                         if (data_enemy[i]=='|')
@@ -410,17 +410,17 @@ public class CSVReader : MonoBehaviour
         {
             for (int x = 0; x < (gridSkills.GetUpperBound(0)); x++)
             {
-                if (gridSkills[x, y] == ID.ToString())
+                if (gridSkills[x, y] == ID)
                 {
                     
-                    skill.mDamagePer = float.Parse(gridSkills[6, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mBuffType = float.Parse(gridSkills[7, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mBuffTime = float.Parse(gridSkills[8, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mBufferEffect = float.Parse(gridSkills[9, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mDamageRange= float.Parse(gridSkills[11, y].ToString(), CultureInfo.InvariantCulture);
-                    skill.mCriticalPer = (gridSkills[10, y].ToString());
-                    skill.mCriticalDamage = (gridSkills[12, y].ToString());
-                    skill.mBulletSpeed = (gridSkills[13, y].ToString());
+                    skill.mDamagePer = float.Parse(gridSkills[6, y], CultureInfo.InvariantCulture);
+                    skill.mBuffType = float.Parse(gridSkills[7, y], CultureInfo.InvariantCulture);
+                    skill.mBuffTime = float.Parse(gridSkills[8, y], CultureInfo.InvariantCulture);
+                    skill.mBufferEffect = float.Parse(gridSkills[9, y], CultureInfo.InvariantCulture);
+                    skill.mDamageRange= float.Parse(gridSkills[11, y], CultureInfo.InvariantCulture);
+                    skill.mCriticalPer = gridSkills[10, y];
+                    skill.mCriticalDamage = gridSkills[12, y];
+                    skill.mBulletSpeed = gridSkills[13, y];
                     
                    
                 }

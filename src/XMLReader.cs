@@ -69,14 +69,12 @@ public class XMLReader : MonoBehaviour
     /// </summary>
     public static List<ObscuredString> GetContentMission()
     {
-        ObscuredString value = (string.Empty);
         List<ObscuredString> arrValue = new List<ObscuredString>();
         for (int i = 0; i < entries.Count; i++)
         {
             if (entries [i].key.StartsWith("text_achieve_"))
             {
-                value = (entries [i].name);
-                arrValue.Add (value);
+                arrValue.Add (entries [i].name);
             }
         }
         return arrValue;
