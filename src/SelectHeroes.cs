@@ -80,10 +80,10 @@ public class SelectHeroes : MonoBehaviour
 			// The second sound of the pair plays on selection; typeLocal must stay below the nine
 			// entries.
 			AudioController.Play(this.arrHeroesSounds[this.typeLocal][1]);
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this._effectApear, base.transform.position, base.transform.rotation);
+			GameObject effect = (GameObject)UnityEngine.Object.Instantiate(this._effectApear, base.transform.position, base.transform.rotation);
 			// The appear effect is parented here and removed after 2 seconds.
-			UnityEngine.Object.Destroy(gameObject, 2f);
-			gameObject.transform.parent = base.gameObject.transform;
+			UnityEngine.Object.Destroy(effect, 2f);
+			effect.transform.parent = base.gameObject.transform;
 			this._active.SetActive(true);
 		}
 	}
