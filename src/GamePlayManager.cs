@@ -693,8 +693,8 @@ public class GamePlayManager : MonoBehaviour
 		}
 		// One roll from 0 to 99 decides all three rewards. A percent of 100 always pays, and a
 		// percent of 0 never does.
-		int valueRewards1 = UnityEngine.Random.Range (0, 100);
-		if (valueRewards1 < reward1.percentReward1[star]) {
+		int roll = UnityEngine.Random.Range (0, 100);
+		if (roll < reward1.percentReward1[star]) {
 			valueRewards [0].text = reward1.reward1[star] + "";
 			// The sprite name is the image file name up to its first '.'. A name with no '.' makes
 			// IndexOf return -1, and Substring then throws.
@@ -705,7 +705,7 @@ public class GamePlayManager : MonoBehaviour
 			Rewards [0].SetActive (false);
 		}
 
-		if (valueRewards1 < reward2.percentReward2[star]) {
+		if (roll < reward2.percentReward2[star]) {
 			Rewards [1].GetComponent<tk2dSprite> ().SetSprite (reward2.imageReward [0].Substring(0, reward2.imageReward [0].IndexOf (".")));
 			// type[0] is parsed as a tower index, and tower levels are capped at 6.
 			if (SaveLocalGame.arrTowerLevel [int.Parse (reward2.type [0])] < 6) {
@@ -717,7 +717,7 @@ public class GamePlayManager : MonoBehaviour
 			Rewards [1].SetActive (false);
 		}
 
-		if (valueRewards1 < reward3.percentReward3[star]) {
+		if (roll < reward3.percentReward3[star]) {
 			Rewards [2].GetComponent<tk2dSprite> ().SetSprite (reward3.imageReward [0].Substring(0, reward3.imageReward [0].IndexOf (".")));
 			valueRewards [2].text = reward3.reward3[star] + "";
 			if (SaveLocalGame.arrTowerLevel [int.Parse (reward3.type [0])] < 6) {
